@@ -1,6 +1,5 @@
 namespace QuaviNia.XTime.Family.Baby;
 
-using Admin.Dtos;
 using QuaviNia.XTime.Site.Exceptions;
 using Microsoft.AspNetCore.Authorization;
 using System;

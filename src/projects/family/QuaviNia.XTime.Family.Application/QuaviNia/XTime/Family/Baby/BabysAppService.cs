@@ -11,7 +11,6 @@ using QuaviNia.XTime.Family.Baby.App.Dtos;
 using QuaviNia.XTime.Family.Baby.Dtos.App;
 using QuaviNia.XTime.Family.Baby.Manager;
 using QuaviNia.XTime.Site.Exceptions;
-using QuaviNia.XTime.Tools;
 
 namespace QuaviNia.XTime.Family.Baby
 {

@@ -1,0 +1,3 @@
+namespace QuaviNia.XTime.Family.Localization;
+
+public class FamilyResource;
