@@ -26,4 +26,18 @@ public class FamilyApiTests
         Assert.Equal(401, (await Send(Get, "sample/get-authorized")).Status);
         Assert.Equal(42, (int)(await Send(Get, "sample/get-authorized", Guid.NewGuid())).Json!["value"]!);
     }
+
+    [Fact]
+    public async Task Babys_insert_page_get_and_admin()
+    {
+        var user = Guid.NewGuid();
+        var id = (await Send(Post, "babys/insert", user, new { name = "Ann", sex = 1 })).Json!["id"];
+        await Send(Post, "babys/insert", user, new { name = "Bob", sex = 2 });
+        await Send(Post, "babys/insert", Guid.NewGuid(), new { name = "Ann", sex = 1 });
+        var page = (await Send(Get, "babys/get-page?sex=1&keyword=An", user)).Json!;
+        Assert.Equal($"1 {id}", $"{page["totalCount"]} {page["items"]![0]!["id"]}");
+        Assert.Equal($"{user}", $"{(await Send(Get, $"babys/get?id={id}", user)).Json!["users"]![0]!["userId"]}");
+        Assert.Equal(3, (int)(await Send(Get, "babys-admin/get-page")).Json!["totalCount"]!);
+        Assert.Equal(403, (await Send(Get, $"babys-admin/get?id={Guid.NewGuid()}")).Status);
+    }
 }
