@@ -40,4 +40,18 @@ public class FamilyApiTests
         Assert.Equal(3, (int)(await Send(Get, "babys-admin/get-page")).Json!["totalCount"]!);
         Assert.Equal(403, (await Send(Get, $"babys-admin/get?id={Guid.NewGuid()}")).Status);
     }
+
+    [Fact]
+    public async Task BabyUsers_crud_needs_a_signed_in_user()
+    {
+        var user = Guid.NewGuid();
+        var link = new { userId = user, babyId = Guid.NewGuid(), type = 1 };
+        var key = $"?userId={user}&babyId={link.babyId}";
+        Assert.Equal(401, (await Send(Post, "baby-users/create", null, link)).Status);
+        await Send(Post, "baby-users/create", user, link);
+        await Send(Put, "baby-users/update" + key, user, new { type = 2 });
+        Assert.Equal(2, (int)(await Send(Get, "baby-users/get" + key, user)).Json!["type"]!);
+        await Send(Delete, "baby-users/delete" + key, user);
+        Assert.Equal(0, (int)(await Send(Get, "baby-users/get-list", user)).Json!["totalCount"]!);
+    }
 }
