@@ -37,8 +37,10 @@ public class FamilyApiTests
         var page = (await Send(Get, "babys/get-page?sex=1&keyword=An", user)).Json!;
         Assert.Equal($"1 {id}", $"{page["totalCount"]} {page["items"]![0]!["id"]}");
         Assert.Equal($"{user}", $"{(await Send(Get, $"babys/get?id={id}", user)).Json!["users"]![0]!["userId"]}");
-        Assert.Equal(3, (int)(await Send(Get, "babys-admin/get-page")).Json!["totalCount"]!);
-        Assert.Equal(403, (await Send(Get, $"babys-admin/get?id={Guid.NewGuid()}")).Status);
+        Assert.Equal(403, (await Send(Get, $"babys/get?id={id}", Guid.NewGuid())).Status);
+        Assert.Equal(401, (await Send(Get, "babys-admin/get-page")).Status);
+        Assert.Equal(3, (int)(await Send(Get, "babys-admin/get-page", user)).Json!["totalCount"]!);
+        Assert.Equal(403, (await Send(Get, $"babys-admin/get?id={Guid.NewGuid()}", user)).Status);
     }
 
     [Fact]

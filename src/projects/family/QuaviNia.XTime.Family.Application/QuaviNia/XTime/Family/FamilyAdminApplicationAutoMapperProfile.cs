@@ -1,6 +1,4 @@
 using AutoMapper;
-using QuaviNia.XTime.Family.Baby;
-using QuaviNia.XTime.Family.Baby.App.Dtos;
 
 namespace QuaviNia.XTime.Family;
 
@@ -8,7 +6,5 @@ public class FamilyAdminApplicationAutoMapperProfile : Profile
 {
     public FamilyAdminApplicationAutoMapperProfile()
     {
-        CreateMap<Babys, BabysPageDto>(MemberList.Destination);
-        CreateMap<Babys, BabysDto>(MemberList.Destination);
     }
 }

@@ -9,6 +9,7 @@ using Volo.Abp.Application.Dtos;
 using Volo.Abp.Application.Services;
 using Volo.Abp.Domain.Repositories;
 
+[Authorize]
 public class BabysAdminAppService(
     IBabysRepository babysRepository,
     IBabyUsersRepository babyUsersRepository

@@ -43,6 +43,10 @@ namespace QuaviNia.XTime.Family.Baby
 
             var babyUsers = await _babyUsersRepository.GetListAsync(x => x.BabyId == id)
                 .ConfigureAwait(false);
+            if (!babyUsers.Any(x => x.UserId == CurrentUser.Id))
+            {
+                throw new DataNotExistsErrorException(nameof(id));
+            }
 
             if (babyUsers != null && babyUsers.Any())
             {

@@ -4,7 +4,6 @@ namespace QuaviNia.XTime.Family.Baby.Manager;
 
 public class BabysManager(IBabyUsersRepository babyUsersRepository) : DomainService
 {
-    // InsertAsync passes MotherHeight again as motherHeight2, for which Babys has no field.
     public async Task<Babys> CreateAsync(Guid? userId, string? name, int sex, string? avator, DateTime? birthday,
         string? parentName, string? parentMobile, decimal fatherHeight, decimal motherHeight, decimal babyBirthWeight,
         int birthWeeks, int birthDays, int birthType, decimal motherHeight2, int babysCount, DateTime? expectedDate,
