@@ -80,12 +80,7 @@ namespace QuaviNia.XTime.Family.Baby
             var queryable = babyUsersQueryable
                 .Join(babyQueryable, babyUsers => babyUsers.BabyId, babys => babys.Id,
                     (babyUsers, babys) => new { babyUsers, babys })
-                .Where(h__TransparentIdentifier0 => h__TransparentIdentifier0.babyUsers.UserId == CurrentUser.Id)
-                .Select(h__TransparentIdentifier0 => new
-                {
-                    h__TransparentIdentifier0.babyUsers,
-                    h__TransparentIdentifier0.babys
-                })
+                .Where(x => x.babyUsers.UserId == CurrentUser.Id)
                 .WhereIf(input.CountyId > 0,
                     x => x.babys.CountyId == input.CountyId)
                 .WhereIf(input.CityId > 0,
