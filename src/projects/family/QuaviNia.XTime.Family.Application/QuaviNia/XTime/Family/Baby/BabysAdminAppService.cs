@@ -49,7 +49,6 @@ public class BabysAdminAppService(
         };
         var babys = await _babysRepository.GetQueryableAsync();
         var query = babys
-            .Select(babys => babys)
             .WhereIf(input.CountyId > 0, x => x.CountyId == input.CountyId)
             .WhereIf(input.CityId > 0, x => x.CityId == input.CityId)
             .WhereIf(input.ProvinceId > 0, x => x.ProvinceId == input.ProvinceId)
@@ -63,7 +62,6 @@ public class BabysAdminAppService(
         var result = entities
             .Select(x => ObjectMapper.Map<Babys, BabysPageDto>(x))
             .ToList();
-        var resultPageData = new PagedResultDto<BabysPageDto>(totalCount, result);
-        return resultPageData;
+        return new PagedResultDto<BabysPageDto>(totalCount, result);
     }
 }

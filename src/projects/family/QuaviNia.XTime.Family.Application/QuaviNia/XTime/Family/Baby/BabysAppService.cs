@@ -141,8 +141,7 @@ namespace QuaviNia.XTime.Family.Baby
 
             model= await _babysRepository.InsertAsync(model).ConfigureAwait(false);
 
-            var dto=ObjectMapper.Map<Babys,BabysCreateResponseDto>(model);
-            return dto;
+            return ObjectMapper.Map<Babys, BabysCreateResponseDto>(model);
         }
 
     }
